@@ -124,6 +124,10 @@ public static class Program
             return "scene 1: logo, press any key";
         }
         GameManager gm = GameManager.instance;
+        if (Text(gm.score_UI) == "")
+        {
+            return "scene 2: the game is starting";
+        }
         lift_controller lift = lift_controller.Instance;
         Camera cam = Camera.main;
         List<string> passengers = new List<string>();

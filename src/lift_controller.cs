@@ -158,6 +158,7 @@ public class lift_controller : MonoBehaviour
                     // restarts VarTimeAT, holding off the auto route.
                     IsHandMoving = true;
                     VarTimeAT = tempVarTimeAT;
+                    AutoMoving_Fx.SetActive(false);
                     StartCoroutine(HitFloorNumShow(0));
                 }
                 //按下2樓的按鈕

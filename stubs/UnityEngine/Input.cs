@@ -17,8 +17,14 @@ namespace UnityEngine
         static bool mouseHeld;
         internal static bool mouseDown, mouseUp;
 
-        // Screen pixels; set by the host.
-        public static Vector3 mousePosition { get; set; }
+        static Vector3 mouse;
+
+        // Screen pixels, z 0; set by the host.
+        public static Vector3 mousePosition
+        {
+            get { return mouse; }
+            set { mouse = new Vector3(value.x, value.y, 0); }
+        }
 
         public static bool GetKeyDown(KeyCode key)
         {
