@@ -127,8 +127,7 @@ public class PrototypeTests
     public void P6_BirdPlayer_follows_the_mouse_on_the_z0_plane_while_pressed()
     {
         Fresh();
-        Camera cam = Add<Camera>("Main Camera", 0, 0, -10);
-        cam.tag = "MainCamera";
+        Camera cam = MainCamera();
         birdPlayer bird = Add<birdPlayer>("Bird");
         Cube(bird.gameObject, 1);
         Input.mousePosition = cam.WorldToScreenPoint(Vector3.zero);
@@ -252,8 +251,7 @@ public class PrototypeTests
     public void P14_Raycast_logs_the_collider_under_the_mouse_or_Null()
     {
         Fresh();
-        Camera cam = Add<Camera>("Main Camera", 0, 0, -10);
-        cam.tag = "MainCamera";
+        Camera cam = MainCamera();
         cam.gameObject.AddComponent<test_raycast>();
         Cube(Make("Cube", 2, 2), 1);
         Engine.Frame();

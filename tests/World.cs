@@ -44,6 +44,13 @@ public static class World
         return Make(name, x, y, z).AddComponent<T>();
     }
 
+    public static Camera MainCamera()
+    {
+        Camera cam = Add<Camera>("Main Camera", 0, 0, -10);
+        cam.tag = "MainCamera";
+        return cam;
+    }
+
     public static Collider Cube(GameObject go, float size)
     {
         Collider c = go.AddComponent<Collider>();

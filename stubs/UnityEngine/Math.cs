@@ -16,10 +16,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
         public static Vector3 zero
         {
             get { return new Vector3(0, 0, 0); }
@@ -144,11 +140,6 @@ namespace UnityEngine
                 return target;
             }
             return new Vector2(current.x + dx / distance * maxDistanceDelta, current.y + dy / distance * maxDistanceDelta);
-        }
-
-        public override string ToString()
-        {
-            return ((Vector3)this).ToString();
         }
     }
 

@@ -153,10 +153,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public bool activeSelf
         {
             get { return active; }
