@@ -88,6 +88,34 @@ public class GameTests
     }
 
     [Fact]
+    public void G3_After_a_change_the_destination_is_held_for_a_second()
+    {
+        Game();
+        lift_controller lift = lift_controller.Instance;
+        Engine.Run(2);
+        Program.Command("click level4_logo");
+        Engine.Run(0.9f);
+        Program.Command("click level6_logo");
+        Assert.Equal(3, lift.DestFloorNum);
+        Engine.Run(0.1f);
+        Program.Command("click level6_logo");
+        Assert.Equal(5, lift.DestFloorNum);
+    }
+
+    [Fact]
+    public void G5_The_skill_button_before_the_skill_is_ready_does_nothing()
+    {
+        Game();
+        lift_controller lift = lift_controller.Instance;
+        Engine.Run(1);
+        float left = lift.TeleportVarTime;
+        Program.Command("button skill");
+        Assert.False(lift.UseSpaceKey);
+        Assert.True(lift.TeleportVarTime < left);
+        Assert.Null(GameObject.Find("Teleport_FX"));
+    }
+
+    [Fact]
     public void G4_Left_alone_the_lift_runs_up_to_7_and_down_at_half_speed()
     {
         Game();

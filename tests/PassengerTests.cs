@@ -114,6 +114,20 @@ public class PassengerTests
     }
 
     [Fact]
+    public void G7_A_passenger_boards_only_while_the_lift_holds_no_more_than_its_limit()
+    {
+        NpcAI npc = FirstPassenger();
+        GameManager.InLiftCount = 6;
+        Click(npc.num + 2);
+        Engine.Run(6);
+        Assert.False(npc.NpcHasBeTaken);
+        Assert.Equal("NPC_born_manager", npc.transform.parent.name);
+        GameManager.InLiftCount = 5;
+        Assert.True(RunUntil(() => GameManager.InLiftCount == 6, 3));
+        Assert.Equal("carriage _Scipts", npc.transform.parent.name);
+    }
+
+    [Fact]
     public void G8_A_passenger_out_of_patience_costs_100_once_and_walks_off()
     {
         NpcAI npc = FirstPassenger();
@@ -149,6 +163,22 @@ public class PassengerTests
         Near(new Vector3(14, 7, 0), second.transform.position);
         Engine.Run(0.06f);
         Near(new Vector3(15, 7, 0), second.transform.position);
+    }
+
+    [Fact]
+    public void G9_A_queue_holds_ten_and_the_eleventh_keeps_waiting()
+    {
+        Game();
+        List<NpcAI> npcs = new List<NpcAI>();
+        for (int i = 0; i < 11; i++)
+        {
+            npcs.Add(Spawn(10, 7));
+        }
+        Floor_ArrangeQueue queue = GameObject.Find("Floor_ArrangeQueue_3").GetComponent<Floor_ArrangeQueue>();
+        Engine.Run(4);
+        Assert.Equal(10, queue.WaitingBeTakens.Count);
+        Near(new Vector3(6, 7, 0), queue.WaitingBeTakens[9].transform.position);
+        Assert.Single(npcs, n => n.isWaiting);
     }
 
     [Fact]
