@@ -14,19 +14,22 @@ public static class World
 {
     public static StringWriter Log;
 
-    public static void Fresh(int seed = 1)
+    static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "liftgame-prefs-" + Environment.ProcessId + ".txt");
+
+    public static void Fresh()
     {
         Engine.Reset();
-        PlayerPrefs.FilePath = Path.GetTempFileName();
-        UnityEngine.Random.InitState(seed);
+        File.Delete(PrefsFile);
+        PlayerPrefs.FilePath = PrefsFile;
+        UnityEngine.Random.InitState(1);
         Log = new StringWriter();
         Console.SetError(Log);
     }
 
     // The game scene as the example builds it.
-    public static void Game(int seed = 1)
+    public static void Game()
     {
-        Fresh(seed);
+        Fresh();
         Scenes.Register();
         SceneManager.LoadScene(2);
         Engine.Frame();
