@@ -35,29 +35,19 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            List<GameObject> made = new List<GameObject>();
-            GameObject copy = CopyTree(source, map, made);
+            List<MonoBehaviour> copies = new List<MonoBehaviour>();
+            GameObject copy = CopyTree(source, map, copies);
             foreach (Object o in map.Values)
             {
                 Remap(o, map);
             }
             copy.transform.SetParent(parent, false);
             copy.transform.position = position;
-            foreach (GameObject go in made)
-            {
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && go.Live && !mb.awoken)
-                    {
-                        mb.awoken = true;
-                        Engine.Send(mb, "Awake", null);
-                    }
-                }
-            }
+            Engine.Awake(copies);
             return (T)map[original];
         }
 
-        static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map, List<GameObject> made)
+        static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map, List<MonoBehaviour> copies)
         {
             GameObject go = (GameObject)source.Copy();
             go.prefab = false;
@@ -65,7 +55,6 @@ namespace UnityEngine
             go.components = new List<Component>();
             Engine.objects.Add(go);
             map[source] = go;
-            made.Add(go);
             foreach (Component c in source.components)
             {
                 Component cc = (Component)c.Copy();
@@ -74,13 +63,14 @@ namespace UnityEngine
                     mb.awoken = false;
                     mb.started = false;
                     Engine.behaviours.Add(mb);
+                    copies.Add(mb);
                 }
                 go.components.Add(cc);
                 map[c] = cc;
             }
             foreach (Transform child in source.transform.children)
             {
-                CopyTree(child.gameObject, map, made);
+                CopyTree(child.gameObject, map, copies);
             }
             return go;
         }
