@@ -44,6 +44,8 @@ public class Arrange_Queue : MonoBehaviour
         // The front is dropped from the list before the wait, so the shift below skips the
         // destroyed object.
         WaitingBeTakens.Remove(WaitingBeTakens[0]);
+        // Only the objects queued now move; one that enters during the wait already takes its slot.
+        List<GameObject> stepping = new List<GameObject>(WaitingBeTakens);
 
         yield return new WaitForSeconds(1f);
 
@@ -51,7 +53,10 @@ public class Arrange_Queue : MonoBehaviour
         {
             // Each remaining object moves one slot forward. With tempPosition (1,0,0), slot 2 goes
             // from StartPosition-(2,0,0) to StartPosition-(1,0,0).
-            WaitingBeTakens[i].transform.position = WaitingBeTakens[i].transform.position + tempPosition;
+            if (stepping.Contains(WaitingBeTakens[i]))
+            {
+                WaitingBeTakens[i].transform.position = WaitingBeTakens[i].transform.position + tempPosition;
+            }
         }
 
         

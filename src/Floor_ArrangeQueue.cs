@@ -43,6 +43,8 @@ public class Floor_ArrangeQueue : MonoBehaviour
     IEnumerator RemoveAndBack()
     {
         WaitingBeTakens.Remove(WaitingBeTakens[0]);
+        // Only the NPCs queued now step forward; one that joins during the wait already takes its slot.
+        List<GameObject> stepping = new List<GameObject>(WaitingBeTakens);
 
         // After 0.65 s every remaining NPC moves forward one NpcQueueDistance. For example, with
         // this object at (15,19,0), slot 3 at (12,19,0) moves to (13,19,0).
@@ -50,7 +52,10 @@ public class Floor_ArrangeQueue : MonoBehaviour
 
         for (int i = 0 ;i < WaitingBeTakens.Count; i++)
         {
-            WaitingBeTakens[i].transform.position    =  WaitingBeTakens[i].transform.position + NpcQueueDistance ;
+            if (stepping.Contains(WaitingBeTakens[i]))
+            {
+                WaitingBeTakens[i].transform.position    =  WaitingBeTakens[i].transform.position + NpcQueueDistance ;
+            }
         }
         
     }

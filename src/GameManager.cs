@@ -28,6 +28,7 @@ public class GameManager : MonoBehaviour
     /// whenever a new NPC is created.
     /// </summary>
     public int tempCount = 0;                                                       //中间计数变量
+    private float temp = 1.0f;                                                      // seconds left to count consecutive deliveries
     public int BestScoreRecord;                                                     //最高分数记录
     public float TimeCost;                                                          //过关耗时
     public float startRoundTime;                                                    //开始时刻
@@ -158,27 +159,28 @@ public class GameManager : MonoBehaviour
         CountInLiftWishFloor();             //计数电梯内各层的期望度
         PrioritySetColor();                 //设置电梯内期望度颜色优先级
 
-        // temp is reset to 1 every frame, so the inner branch always runs: one frame after any
-        // delivery the prize is paid if three or more deliveries were counted, and the counter is
-        // cleared either way.
+        // From the first delivery temp counts down one second: three or more deliveries counted
+        // within it pay the prize; when it runs out first, the counter is cleared.
         if (IsStartToSentNPC)
         {
-            float temp = 1.0f;
             if (temp >= 0)
             {
                 temp -= Time.deltaTime;
                 if (tempCount >= 3)
                 {
-                    // Example: three passengers leaving in the same frame add PrizeScore (500) on
+                    // Example: three passengers leaving within a second add PrizeScore (500) on
                     // top of their own patience points.
                     Score += PrizeScore;                                        //首次进，第二，第三，，计数为3时+PrizeScore
                     StartCoroutine(ShowAddScore(PrizeScore));
                     IsStartToSentNPC = false;
                     tempCount = 0;                                              //清零状态
+                    temp = 1.0f;
                 }
-                else
+                else if (temp < 0)
                 {
                     tempCount = 0;                                              //清零状态
+                    IsStartToSentNPC = false;
+                    temp = 1.0f;
                 }
             }
         }
@@ -244,7 +246,7 @@ public class GameManager : MonoBehaviour
     //胜利判定
     IEnumerator WinGameJudge()
     {
-        if (Score >= GoalScore)
+        if (Score >= GoalScore && !WinGame)
         {
             if (oneTime)
             {
@@ -276,7 +278,7 @@ public class GameManager : MonoBehaviour
     IEnumerator LoseGameJudge()
     {
         // Either running out of points or running out of time ends the game.
-        if (Score <= 0 || RoundTime <= 0)
+        if ((Score <= 0 || RoundTime <= 0) && !LoseGame)
         {
             if (oneTime)
             {
@@ -284,7 +286,6 @@ public class GameManager : MonoBehaviour
                 // value.
                 TimeCost = Mathf.FloorToInt(startRoundTime - RoundTime);                    //共计消耗总秒数
                 oneTime = false;
-                LoseGame = true;
                 EasyTouch_UI_part.SetActive(false);
             }
 

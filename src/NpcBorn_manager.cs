@@ -45,10 +45,10 @@ public class NpcBorn_manager : MonoBehaviour
         PlaySound(SoundClip_OpenDoor);//声音相关
         temp.SetTrigger("open_door");                                               //开门
         yield return new WaitForSeconds(1.5f);                                      //突出效果
-        // The prefab is chosen after the door-open delay; the spawn is parented under this
-        // manager.
+        // The prefab is chosen after the door-open delay; the spawn appears below the door opened
+        // above, as num may change during the wait, and is parented under this manager.
         GameObject TempNpc = Npcs[Random.Range(0, Npcs.Length)];                    //随机选择一个npc预制件
-        Vector3 NpcBornPosition = NpcBorn_doors[num].transform.position - new Vector3(0, 0.1f, 0);          //生成位置略低于门
+        Vector3 NpcBornPosition = temp.transform.position - new Vector3(0, 0.1f, 0);          //生成位置略低于门
 
         Instantiate(TempNpc, NpcBornPosition, Quaternion.identity, this.transform);
 

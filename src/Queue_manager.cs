@@ -39,9 +39,9 @@ public class Queue_manager : MonoBehaviour
     void Update()
     {
         print(queue.Count);
-        if(Input.GetKeyDown(KeyCode.Space))
+        // The Count check keeps Dequeue from throwing on an empty Queue.
+        if(Input.GetKeyDown(KeyCode.Space) && queue.Count > 0)
         {
-            // Dequeue on an empty Queue throws InvalidOperationException.
             queue.Dequeue();
         }
     }

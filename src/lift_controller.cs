@@ -59,6 +59,9 @@ public class lift_controller : MonoBehaviour
     //音效素材
     public AudioSource Sound_LiftReach, Sound_LiftMoving, Sound_PressFloorNum;
     public GameObject TimFillAmount_UI, PressKey_TipShow_UI, NewPlayer_Guide;
+    // A click or key press lasts one frame; on a frame with no physics step, Update keeps it for
+    // the next step.
+    private bool ClickDown, SpaceDown, HasStepped;
     private static lift_controller instance;
     public static lift_controller Instance
     {
@@ -87,6 +90,12 @@ public class lift_controller : MonoBehaviour
     void Start()
     {
         mainCamera = Camera.main;
+    }
+    void Update()
+    {
+        ClickDown = ClickDown || (Input.GetMouseButtonDown(0) && !HasStepped);
+        SpaceDown = SpaceDown || (Input.GetKeyDown(KeyCode.Space) && !HasStepped);
+        HasStepped = false;
     }
     private void JugdeLiftATorMTspeed()
     {
@@ -121,12 +130,14 @@ public class lift_controller : MonoBehaviour
         // The coroutines read AutoLiftSpeed only after their wait, so this late update still
         // applies.
         JugdeLiftATorMTspeed();
+        ClickDown = SpaceDown = false;
+        HasStepped = true;
     }
     public void MousePressDestFloor()
     {
         // Floor buttons are found by collider name with a 3D raycast. A click that hits nothing
         // also skips AutoMoving for that tick.
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) || ClickDown)
         {
             Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
 
@@ -578,7 +589,7 @@ public class lift_controller : MonoBehaviour
             CouldUseTeleport = true;
             PressKey_TipShow_UI.SetActive(true);
 
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space) || SpaceDown)
             {
                 UseSkill();
             }

@@ -103,6 +103,19 @@ public class GameTests
     }
 
     [Fact]
+    public void G3_At_half_game_speed_a_click_on_a_frame_without_a_physics_step_still_counts()
+    {
+        Game();
+        lift_controller lift = lift_controller.Instance;
+        Engine.Run(2);
+        Time.timeScale = 0.5f;
+        Program.Command("click level4_logo");
+        Assert.Equal(0, lift.DestFloorNum);
+        Engine.Frame();
+        Assert.Equal(3, lift.DestFloorNum);
+    }
+
+    [Fact]
     public void G5_The_skill_button_before_the_skill_is_ready_does_nothing()
     {
         Game();
@@ -163,7 +176,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G11_No_points_or_no_time_shows_game_over_pauses_and_a_key_loads_scene_1()
+    public void G11_No_points_or_no_time_shows_game_over_pauses_a_second_later_and_a_key_loads_scene_1()
     {
         foreach (bool byClock in new[] { false, true })
         {
@@ -182,6 +195,8 @@ public class GameTests
             Engine.Run(0.06f);
             Assert.True(gm.gameover_UI.activeSelf);
             Assert.False(gm.EasyTouch_UI_part.activeSelf);
+            Assert.Equal(1, Time.timeScale);
+            Engine.Run(1);
             Assert.Equal(0, Time.timeScale);
             Program.Command("click 10 10");
             Assert.Equal(1, SceneManager.activeSceneIndex);

@@ -39,7 +39,7 @@ public class PassengerTests
     }
 
     [Fact]
-    public void G5_The_teleport_skill_fills_then_space_delivers_the_passengers_in_the_lift()
+    public void G5_The_teleport_skill_fills_then_space_even_on_a_frame_without_a_physics_step_delivers_the_passengers_in_the_lift()
     {
         NpcAI npc = FirstPassenger();
         Board(npc);
@@ -53,7 +53,11 @@ public class PassengerTests
         Assert.Equal("CouldUseSkill", lift.UseSkillTip.state);
         int wish = npc.NpcWishFloorNum, score = GameManager.Score;
 
+        Time.timeScale = 0.5f;
         Program.Command("key Space");
+        Assert.True(lift.CouldUseTeleport);
+        Engine.Frame();
+        Time.timeScale = 1;
         Assert.False(lift.CouldUseTeleport);
         Assert.Equal(20, lift.TeleportVarTime, 1);
         Assert.Equal("Teleport_FX", lift.transform.GetChild(lift.transform.childCount - 1).name);
@@ -166,6 +170,22 @@ public class PassengerTests
     }
 
     [Fact]
+    public void G9_A_passenger_who_joins_while_the_queue_steps_forward_stands_behind()
+    {
+        Game();
+        NpcAI first = Spawn(10, 7), second = Spawn(7, 7);
+        Floor_ArrangeQueue queue = GameObject.Find("Floor_ArrangeQueue_3").GetComponent<Floor_ArrangeQueue>();
+        Assert.True(RunUntil(() => queue.WaitingBeTakens.Count == 2, 8));
+        first.Patinece_Hp = 0;
+        Assert.True(RunUntil(() => queue.WaitingBeTakens.Count == 1, 0.1f));
+        NpcAI third = Spawn(15, 7);
+        Assert.True(RunUntil(() => queue.WaitingBeTakens.Count == 2, 0.5f));
+        Engine.Run(0.7f);
+        Near(new Vector3(15, 7, 0), second.transform.position);
+        Near(new Vector3(14, 7, 0), third.transform.position);
+    }
+
+    [Fact]
     public void G9_A_queue_holds_ten_and_the_eleventh_keeps_waiting()
     {
         Game();
@@ -216,19 +236,24 @@ public class PassengerTests
     }
 
     [Fact]
-    public void G10_Three_deliveries_counted_in_one_frame_add_the_prize_and_fewer_add_nothing()
+    public void G10_Three_deliveries_within_a_second_add_the_prize_and_fewer_add_nothing()
     {
         Game();
         GameManager gm = GameManager.instance;
-        foreach (int count in new[] { 2, 3 })
+        gm.IsStartToSentNPC = true;
+        gm.tempCount = 2;
+        Engine.Run(1.1f);
+        Assert.Equal(500, GameManager.Score);
+        Assert.Equal(0, gm.tempCount);
+
+        for (int i = 0; i < 3; i++)
         {
-            GameManager.Score = 500;
             gm.IsStartToSentNPC = true;
-            gm.tempCount = count;
-            Engine.Frame();
-            Assert.Equal(count == 3 ? 1000 : 500, GameManager.Score);
-            Assert.Equal(0, gm.tempCount);
+            gm.tempCount += 1;
+            Engine.Run(0.4f);
         }
+        Assert.Equal(1000, GameManager.Score);
+        Assert.Equal(0, gm.tempCount);
     }
 
     [Fact]

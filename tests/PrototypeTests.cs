@@ -11,7 +11,7 @@ using static World;
 public class PrototypeTests
 {
     [Fact]
-    public void P1_ArrangeQueue_lines_up_six_and_moves_forward_after_delete()
+    public void P1_ArrangeQueue_lines_up_six_and_moves_forward_after_delete_while_a_newcomer_keeps_its_slot()
     {
         Fresh();
         Arrange_Queue queue = Add<Arrange_Queue>("Queue");
@@ -33,17 +33,22 @@ public class PrototypeTests
         Near(new Vector3(4, 0, 0), queue.WaitingBeTakens[1].transform.position);
         GameObject second = queue.WaitingBeTakens[1];
 
+        GameObject tail = queue.WaitingBeTakens[5];
         Key(KeyCode.Delete);
+        Key(KeyCode.Space);
         Engine.Run(0.9f);
         Near(new Vector3(4, 0, 0), second.transform.position);
+        GameObject newcomer = queue.WaitingBeTakens[5];
         Engine.Run(0.1f);
         Near(new Vector3(5, 0, 0), second.transform.position);
-        Assert.Equal(6, queue.Spheres.childCount);
+        Near(new Vector3(1, 0, 0), tail.transform.position);
+        Near(new Vector3(0, 0, 0), newcomer.transform.position);
+        Assert.Equal(7, queue.Spheres.childCount);
 
         queue.WaitingBeTakens.Clear();
         Key(KeyCode.Delete);
         Engine.Run(1.1f);
-        Assert.Equal(6, queue.Spheres.childCount);
+        Assert.Equal(7, queue.Spheres.childCount);
         Assert.DoesNotContain("Exception", Log.ToString());
     }
 
@@ -92,7 +97,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void P4_QueueManager_enqueues_each_entry_and_an_empty_dequeue_is_logged_while_the_loop_goes_on()
+    public void P4_QueueManager_enqueues_each_entry_and_space_dequeues_one_and_none_when_empty()
     {
         Fresh();
         Queue_manager manager = Add<Queue_manager>("Queue_manager");
@@ -110,7 +115,7 @@ public class PrototypeTests
         Assert.Empty(manager.queue);
         Key(KeyCode.Space);
         Engine.Frame();
-        Assert.Contains("InvalidOperationException", Log.ToString());
+        Assert.DoesNotContain("Exception", Log.ToString());
         Assert.Equal("0", LogLines().Last());
     }
 
