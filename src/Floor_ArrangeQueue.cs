@@ -43,7 +43,8 @@ public class Floor_ArrangeQueue : MonoBehaviour
     IEnumerator RemoveAndBack()
     {
         WaitingBeTakens.Remove(WaitingBeTakens[0]);
-        // Only the NPCs queued now step forward; one that joins during the wait already takes its slot.
+        // Only the NPCs queued now step forward; one that joins during the wait already stands in
+        // its slot.
         List<GameObject> stepping = new List<GameObject>(WaitingBeTakens);
 
         // After 0.65 s every remaining NPC moves forward one NpcQueueDistance. For example, with
