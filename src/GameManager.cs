@@ -176,12 +176,12 @@ public class GameManager : MonoBehaviour
                     tempCount = 0;                                              //清零状态
                     temp = 1.0f;
                 }
-                else if (temp < 0)
-                {
-                    tempCount = 0;                                              //清零状态
-                    IsStartToSentNPC = false;
-                    temp = 1.0f;
-                }
+            }
+            else
+            {
+                tempCount = 0;                                                  //清零状态
+                IsStartToSentNPC = false;
+                temp = 1.0f;
             }
         }
 
