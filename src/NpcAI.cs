@@ -14,13 +14,13 @@ public class NpcAI : MonoBehaviour
     private bool Canmove = true;                        //前往电梯外可移动
     private bool UsedOneTime = false;                   //只能使用一次
 
-    private bool onetime = true;                        //单次加分执行
-    private bool twotime = true;                        //单次加分执行
-    private bool threetime = true;                      //单次加分执行
-    private bool fourtime = true;                       //单次加分执行
-    private bool fivetime = true;                       //单次加分执行
-    private bool seventime = true;                      //单次传送门执行
-    private bool eighttime = true;                      //单次传送门执行
+    private bool CanJoinLift = true;                    //单次加分执行
+    private bool CanPenalize = true;                    //单次加分执行
+    private bool CanCountBoarding = true;               //单次加分执行
+    private bool CanCountDelivery = true;               //单次加分执行
+    private bool CanReward = true;                      //单次加分执行
+    private bool CanShowTeleportFx = true;              //单次传送门执行
+    private bool WaitingForSkill = true;                //单次传送门执行
     public float Patinece_Hp;                           //npc耐心值，平时HP
     public float ReduceSpeed = 5f;                      //减HP速度
     public float totalPatineceHp = 100f;                //耐心总值
@@ -173,7 +173,7 @@ public class NpcAI : MonoBehaviour
         if (lift_controller.Instance.CouldUseTeleport && IsInlift)
         {
             // The flag stays false once set, so the teleport check then runs every physics step.
-            eighttime = false;
+            WaitingForSkill = false;
         }
         //1.传送门技能
         Start_Teleport_UniqueSkill();
@@ -205,7 +205,7 @@ public class NpcAI : MonoBehaviour
         // passenger, even though this runs every step.
         if (NpcHasBeTaken)
         {
-            if (onetime)
+            if (CanJoinLift)
             {
                 LiftCount_Add_Sound.Play();
 
@@ -213,12 +213,12 @@ public class NpcAI : MonoBehaviour
                 PatineceHp_slider.SetActive(true);                                      //耐心条打开
                 this.transform.SetParent(GameObject.Find("carriage _Scipts").transform, true);            //设置为电梯子对象
                 IsInlift = true;
-                onetime = false;
+                CanJoinLift = false;
             }
-            if (threetime)
+            if (CanCountBoarding)
             {
                 GameManager.InLiftCount += 1;                                              //每进一次电梯，人数+1
-                threetime = false;
+                CanCountBoarding = false;
                 // Snaps to the carriage's origin; the visible spread comes from the child sprite
                 // offset below.
                 this.transform.localPosition = Vector3.zero;                        //被电梯带走并设置为父对象后，x,y置于（0,0）点
@@ -291,12 +291,12 @@ public class NpcAI : MonoBehaviour
         if (Patinece_Hp <= 0)
         {
             // The penalty is charged only once, even though this coroutine keeps being started.
-            if (twotime)
+            if (CanPenalize)
             {
                 sound_angery.Play();
                 StartCoroutine(showReduceScore());                                     //分数显示显示
                 GameManager.Score -= GameManager.ReduceScore;                          //扣除分数
-                twotime = false;
+                CanPenalize = false;
             }
 
 
@@ -346,12 +346,12 @@ public class NpcAI : MonoBehaviour
     {
         // Started every step after delivery; the one-time flags keep the count and score changes
         // to one application.
-        if (fourtime)
+        if (CanCountDelivery)
         {
             GameManager.InLiftCount -= 1;                                          //npc成功被送达后人数计算修正
             GameManager.instance.IsStartToSentNPC = true;                          //加分数计算总人数
             GameManager.instance.tempCount += 1;
-            fourtime = false;
+            CanCountDelivery = false;
             sound_satisfy.Play();
         }
 
@@ -362,14 +362,14 @@ public class NpcAI : MonoBehaviour
         GameManager.instance.InLiftNpcs.Remove(this.gameObject);               //从电梯内的npc列表中移除
         GetComponent<Animator>().SetTrigger("npc_move");                            //跑路的状态
         Npc_SatisFaction_UI.SetActive(true);                                        //满意脸显示
-        if (fivetime)
+        if (CanReward)
         {
             IntPatineceHp = (int)Mathf.Round(Patinece_Hp);                          //耐心值得显示
             // The reward is the remaining patience, rounded; for example, 63.6 adds 64.
             GameManager.Score += IntPatineceHp;                                        //本局npc分数计算
             StartCoroutine(showAddScore());                                         //分数出现显示
 
-            fivetime = false;
+            CanReward = false;
         }
 
 
@@ -425,10 +425,10 @@ public class NpcAI : MonoBehaviour
         if (IsUseTeleportSkill)
         {
             this.transform.SetParent(GameManager.instance.TeleportNpcParent);                    //设置为集合父对象
-            if (seventime)
+            if (CanShowTeleportFx)
             {
                 Instantiate(Teleport_FX, childPic.transform.position, Quaternion.identity, this.transform);
-                seventime = false;                                                                 //计数器清零
+                CanShowTeleportFx = false;                                                         //计数器清零
             }
             // Teleport_position is indexed 0 to 6 for floors 1 to 7.
             this.transform.position = GameManager.instance.Teleport_position[NpcWishFloorNum - 1].position;//根据期望点去往不同地点
@@ -441,7 +441,7 @@ public class NpcAI : MonoBehaviour
     //在电梯内且可以传送时开启传送协程
     public void Start_Teleport_UniqueSkill()
     {
-        if (!eighttime && IsInlift)
+        if (!WaitingForSkill && IsInlift)
         {
             StartCoroutine(Teleport_UniqueSkill());
         }
