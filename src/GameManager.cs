@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
     /// whenever a new NPC is created.
     /// </summary>
     public int tempCount = 0;                                                       //中间计数变量
-    private float temp = 1.0f;                                                      // seconds left to count consecutive deliveries
+    private float PrizeTimeLeft = 1.0f;                                             // seconds left to count consecutive deliveries
     public int BestScoreRecord;                                                     //最高分数记录
     public float TimeCost;                                                          //过关耗时
     public float startRoundTime;                                                    //开始时刻
@@ -159,13 +159,13 @@ public class GameManager : MonoBehaviour
         CountInLiftWishFloor();             //计数电梯内各层的期望度
         PrioritySetColor();                 //设置电梯内期望度颜色优先级
 
-        // From the first delivery temp counts down one second: three or more deliveries counted
-        // within it pay the prize; when it runs out first, the counter is cleared.
+        // From the first delivery PrizeTimeLeft counts down one second: three or more deliveries
+        // counted within it pay the prize; when it runs out first, the counter is cleared.
         if (IsStartToSentNPC)
         {
-            if (temp >= 0)
+            if (PrizeTimeLeft >= 0)
             {
-                temp -= Time.deltaTime;
+                PrizeTimeLeft -= Time.deltaTime;
                 if (tempCount >= 3)
                 {
                     // Example: three passengers leaving within a second add PrizeScore (500) on
@@ -174,14 +174,14 @@ public class GameManager : MonoBehaviour
                     StartCoroutine(ShowAddScore(PrizeScore));
                     IsStartToSentNPC = false;
                     tempCount = 0;                                              //清零状态
-                    temp = 1.0f;
+                    PrizeTimeLeft = 1.0f;
                 }
             }
             else
             {
                 tempCount = 0;                                                  //清零状态
                 IsStartToSentNPC = false;
-                temp = 1.0f;
+                PrizeTimeLeft = 1.0f;
             }
         }
 
@@ -493,7 +493,7 @@ public class GameManager : MonoBehaviour
 
 
         // Losing reloads scene 1 while winning reloads scene 0.
-        if (LoseGame && LoseGame)                                                       //失败游戏并且点击屏幕后重开
+        if (LoseGame)                                                                   //失败游戏并且点击屏幕后重开
         {
             Time.timeScale = 0f;                                                        //游戏暂停
 
