@@ -28,7 +28,7 @@ public class Arrange_Queue : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Space))
         {
             // Spawns a test object at (1,1,1), parented under Spheres.
-            GameObject temp1=Instantiate(pf, new Vector3(1, 1, 1), Quaternion.identity,Spheres);
+            Instantiate(pf, new Vector3(1, 1, 1), Quaternion.identity,Spheres);
         }
 
         // The Count check keeps the coroutine from reading WaitingBeTakens[0] on an empty list.

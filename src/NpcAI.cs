@@ -151,7 +151,7 @@ public class NpcAI : MonoBehaviour
         }
         #endregion
         //如果电梯的坐标与目标坐标相同，且门已经打开，可以被带走
-        else if (collision.tag == "lift" && (GameManager.InLiftCount) <= GameManager.InliftLimitedCount && CouldBeTaken && lift_controller.Instance.LiftDoorHasOpen)
+        else if (collision.tag == "lift" && GameManager.InLiftCount <= GameManager.InliftLimitedCount && CouldBeTaken && lift_controller.Instance.LiftDoorHasOpen)
         {
             NpcHasBeTaken = true;                                                                   //如果npc已经被电梯接走，不能二次计数
                                                                                                     //进出电梯位于moveandbetaken函数中
@@ -187,7 +187,7 @@ public class NpcAI : MonoBehaviour
         if (BeUninstall)
         {
             // Reparented out of the carriage so it stays at this floor as the lift moves away.
-            this.transform.SetParent(GameObject.Find("NPC_born_manager").transform.transform, true);
+            this.transform.SetParent(GameObject.Find("NPC_born_manager").transform, true);
             StartCoroutine(LeftLiftAndDestroy());                                   //电梯离开到达点后开启协程清除
         }
 

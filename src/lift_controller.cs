@@ -142,9 +142,8 @@ public class lift_controller : MonoBehaviour
             Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
 
             RaycastHit hit;
-            bool JugdeHit = Physics.Raycast(ray, out hit);
             //當raycast觸碰到樓層按鈕
-            if (JugdeHit)
+            if (Physics.Raycast(ray, out hit))
             {
                 //開啟玩家手指指向電梯教學的遊戲物件設定為false
                 NewPlayer_Guide.SetActive(false);
@@ -576,7 +575,7 @@ public class lift_controller : MonoBehaviour
             // Inside FixedUpdate, Time.deltaTime returns the fixed step.
             TeleportVarTime -= Time.deltaTime;
             PressKey_TipShow_UI.SetActive(false);
-            UseSkillTip.GetComponent<Animator>().Play("Default");
+            UseSkillTip.Play("Default");
         }
         else
         {
@@ -584,7 +583,7 @@ public class lift_controller : MonoBehaviour
             // every tick.
             if (CouldUseTeleport == false)
             {
-                UseSkillTip.GetComponent<Animator>().Play("CouldUseSkill");
+                UseSkillTip.Play("CouldUseSkill");
             }
             CouldUseTeleport = true;
             PressKey_TipShow_UI.SetActive(true);

@@ -18,7 +18,7 @@ public class test_raycast : MonoBehaviour
             // DrawRay shows only in the Scene view, for one frame, 10 units long.
             Debug.DrawRay(ray.origin, ray.direction * 10, Color.yellow);
             RaycastHit hit;
-            bool isHit = Physics.Raycast(ray, out hit);
+            Physics.Raycast(ray, out hit);
             // hit.collider is null when no 3D collider is hit; 2D colliders are not detected.
             Debug.Log(hit.collider);
         }
