@@ -9,7 +9,7 @@ public class NpcBorn_manager : MonoBehaviour
 {
     public GameObject[] NpcBorn_doors;                      //npc门数组
     public int num;                                         //中间计数变量
-    private float timeVarTemp;                              //与时间设置值比较计数变量
+    private float BornInterval;                             //与时间设置值比较计数变量
     public float timeValBornNpc;                            //生成npc等待时间
     public GameObject[] Npcs;                               //npc对象数组
     public AudioSource SoundClip_OpenDoor;                  //开门音效
@@ -24,7 +24,7 @@ public class NpcBorn_manager : MonoBehaviour
         instance = this;
         // Starting the counter at the threshold makes the first spawn happen on the first enabled
         // step.
-        timeVarTemp = timeValBornNpc;
+        BornInterval = timeValBornNpc;
     }
 
     void FixedUpdate()
@@ -41,26 +41,26 @@ public class NpcBorn_manager : MonoBehaviour
     //npc门开关的协程
     IEnumerator BornDoorOpenAndClose()
     {
-        Animator temp = NpcBorn_doors[num].GetComponent<Animator>();                //获取相关门开关门animator脚本
+        Animator door = NpcBorn_doors[num].GetComponent<Animator>();                //获取相关门开关门animator脚本
         PlaySound(SoundClip_OpenDoor);//声音相关
-        temp.SetTrigger("open_door");                                               //开门
+        door.SetTrigger("open_door");                                               //开门
         yield return new WaitForSeconds(1.5f);                                      //突出效果
         // The prefab is chosen after the door-open delay; the spawn appears below the door opened
         // above, as num may change during the wait, and is parented under this manager.
-        GameObject TempNpc = Npcs[Random.Range(0, Npcs.Length)];                    //随机选择一个npc预制件
-        Vector3 NpcBornPosition = temp.transform.position - new Vector3(0, 0.1f, 0);          //生成位置略低于门
+        GameObject NpcPrefab = Npcs[Random.Range(0, Npcs.Length)];                  //随机选择一个npc预制件
+        Vector3 NpcBornPosition = door.transform.position - new Vector3(0, 0.1f, 0);          //生成位置略低于门
 
-        Instantiate(TempNpc, NpcBornPosition, Quaternion.identity, this.transform);
+        Instantiate(NpcPrefab, NpcBornPosition, Quaternion.identity, this.transform);
 
         PlaySound(SoundClip_CloseDoor);
-        temp.SetTrigger("close_door");                                              //关门
+        door.SetTrigger("close_door");                                              //关门
     }
     //随机打开门
     public void RandomOpenDoor()
     {
-        // timeVarTemp holds the interval set at startup; timeValBornNpc is reused as the running
+        // BornInterval holds the interval set at startup; timeValBornNpc is reused as the running
         // timer.
-        if (timeValBornNpc >= timeVarTemp)
+        if (timeValBornNpc >= BornInterval)
         {
             // The integer upper bound is exclusive, so this gives 0 to 17; NpcBorn_doors needs at
             // least 18 entries.

@@ -57,8 +57,8 @@ public class camera_controller : MonoBehaviour
             if (LerpVarTime >= 0)
             {
                 LerpVarTime -= Time.fixedDeltaTime;
-                Vector3 TempVec3 = new Vector3(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y), -10);
-                transform.position = Vector3.Lerp(transform.position, TempVec3, Lerpfloat);
+                Vector3 NearestWholePoint = new Vector3(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y), -10);
+                transform.position = Vector3.Lerp(transform.position, NearestWholePoint, Lerpfloat);
             }
             else
             {

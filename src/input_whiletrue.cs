@@ -29,13 +29,13 @@ public class input_whiletrue : MonoBehaviour
     }
 
     /// <summary>
-    /// Sums 1..sum2, so Space prints sum1830 for 60; zero or negative gives sum0.
+    /// Sums 1..last, so Space prints sum1830 for 60; zero or negative gives sum0.
     /// </summary>
-    public void NumAdd(int sum2)
+    public void NumAdd(int last)
     {
         int i = 1;
         int sum = 0;
-        while(i<=sum2)
+        while(i<=last)
         {
             sum += i;
             i++;
